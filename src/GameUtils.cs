@@ -1,5 +1,19 @@
 using UnityEngine;
 
+public class GameUtils
+{
+    /// <summary>
+    /// Destroys every child of the transform.
+    /// </summary>
+    public static void Clear(Transform root)
+    {
+        for (int i = root.childCount - 1; i >= 0; i--)
+        {
+            Object.Destroy(root.GetChild(i).gameObject);
+        }
+    }
+}
+
 public enum Tricks 
 {
     Drift, 
@@ -32,7 +46,8 @@ public enum ValueInterpolation
     /// </summary>
     Early,
     Linear,
-    Late
+    Late,
+    None
 }
 
 public enum WheelType

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using cargame;
 
 /// <summary>
 /// Fading notices drawn on a fixed pool of labels named "0" to "5".

@@ -125,6 +125,8 @@ public class PopupQuickOpenChest : IScreen
 			MyGame.data.MinusChestTime(m_Data.id, minusMinutes);
 			UpdateView();
 		} else {
+			// Cutting the whole wait leaves under a minute to pay for, so the quick open costs no gems.
+			MyGame.data.MinusChestTime(m_Data.id, remainMinutes + 1);
 			Remove();
 			m_Data.Open();
 		}
@@ -138,7 +140,7 @@ public class PopupQuickOpenChest : IScreen
 		int remainMinutes = MyGame.chests.GetRemainingMinutes(m_Data.id);
 		// The label promises an hour off above 60 minutes; the actual cut is the configured
 		// constant.
-		textVideoOpen.text = StrData.GetStr(remainMinutes > 60 ? STR.REDUCE_ONE_HOUR : STR.OPEN);
+		textVideoOpen.text = StrData.GetStr(remainMinutes > 60 ? STR.SKIP1H : STR.OPEN_NOW);
 
 		int gemNeed = MyGame.chests.GetNeedGemForQuickOpen(m_Data.id);
 		textGemCount.text = gemNeed.ToString();

@@ -151,12 +151,14 @@ namespace cargame
                 List<DBChestReward> dbGroup = groups[group];
                 DBChestReward firstRewards = dbGroup[0];
 
-                // The rate is checked against Random.Range(0, 100), which is 0..99, so a rate of
-                // 99 or more always passes and 0 still passes 1% of the time.
-                if (firstRewards.rate == 100 || firstRewards.rate >= UnityEngine.Random.Range(0, 100)){
+                // The rate is checked against Random.Range(0, 100), which is 0..99, so a group passes
+                // rate times in a hundred: 100 always and 0 never.
+                if (firstRewards.rate == 100 || firstRewards.rate > UnityEngine.Random.Range(0, 100)){
                     int rewardIndex = UnityEngine.Random.Range(0, dbGroup.Count);
-                    // Picks a uniformly random entry within the group.
-                    list.Add(dbGroup[rewardIndex].commonItem);
+                    // Picks a uniformly random entry within the group, as a copy, so that the roll
+                    // below leaves the table's counts as they are.
+                    DBChestReward reward = dbGroup[rewardIndex];
+                    list.Add(new CommonItemData(reward.type, reward.itemID, reward.quality, reward.count));
                 }
             }
 
@@ -176,8 +178,7 @@ namespace cargame
                             randomValue = 5;
                             break;
                     }
-                    // This changes the stored commonItem objects themselves, so each roll drifts
-                    // the table's counts further. The upper bound is exclusive, hence the +1.
+                    // The upper bound is exclusive, hence the +1.
                     data.count += UnityEngine.Random.Range(-randomValue, randomValue + 1);
                 }
             }

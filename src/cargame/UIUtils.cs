@@ -34,7 +34,7 @@ namespace cargame
         /// The named child must exist, because AddComponent is called on it directly. Init always
         /// runs first; InitValue runs only when data is not null.
         /// </summary>
-        public static T addComponent<T>(GameObject obj, string name, object data) where T : IScreen
+        public static T addComponent<T>(GameObject obj, string name, object data = null) where T : IScreen
         {
             GameObject newObj = UIUtils.getGameObject(obj, name);
             T component = newObj.AddComponent<T>();

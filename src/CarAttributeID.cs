@@ -1,0 +1,8 @@
+public enum CarAttributeID
+{
+	POWER,
+	WEIGHT,
+	SPEED,
+	NITRO,
+	HANDLING,
+}

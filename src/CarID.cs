@@ -1,0 +1,18 @@
+public enum CarID
+{
+	XIEYANG,
+	CAR02,
+	CAR03,
+	CAR04,
+	CAR05,
+	CAR06,
+	CAR07,
+	CAR08,
+	CAR09,
+	CAR10,
+	CAR11,
+	CAR12,
+	CAR13,
+	CAR14,
+	CAR15,
+}

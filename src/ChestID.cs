@@ -1,0 +1,11 @@
+public enum ChestID
+{
+	NONE,
+	FREE,
+	DAILY,
+	SILVER,
+	GOLD,
+	EPIC,
+	LEGENDARY,
+	SUPREME,
+}

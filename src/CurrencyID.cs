@@ -1,0 +1,8 @@
+public enum CurrencyID
+{
+	COIN,
+	GEM,
+	MONEY,
+	POWER,
+	CUP,
+}

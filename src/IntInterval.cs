@@ -1,0 +1,22 @@
+using UnityEngine;
+
+[System.Serializable]
+public struct IntInterval {
+
+	public int min;
+	public int max;
+
+	public IntInterval(int min, int max) {
+
+		this.min = min;
+		this.max = max;
+	}
+
+	/// <summary>
+	/// The int between min and max at percentage, truncated; every mode uses the linear formula.
+	/// </summary>
+	public int GetInterpolatedValue(float percentage, ValueInterpolation interpolation) {
+
+		return (int)new FloatInterval { min = min, max = max }.GetInterpolatedValue(percentage, interpolation);
+	}
+}

@@ -1,0 +1,7 @@
+public enum ItemQualityID
+{
+	COMMON,
+	RARE,
+	EPIC,
+	LEGENDARY,
+}

@@ -1,0 +1,6 @@
+public enum LoadingGuideID
+{
+	CHANGE_LANE,
+	AIR_TRICKS,
+	BOOST,
+}
