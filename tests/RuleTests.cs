@@ -83,6 +83,34 @@ public class ChestRuleTests
     }
 
     [Fact]
+    public void TheGemPopupShowsThePriceAndHandsTheChestBackOnAccept()
+    {
+        Game.Start();
+        MyGame.data.AddGeneralChest();
+        MyGame.data.SetGeneralChestOpenning(0);
+        GameObject root = new GameObject("Root");
+        GameObject popup = new GameObject("Popup_GemOpenChest");
+        popup.transform.SetParent(root.transform);
+        new GameObject("Text_Count").AddComponent<UnityEngine.UI.Text>().transform.SetParent(popup.transform);
+        new GameObject("Text_Open").AddComponent<UnityEngine.UI.Text>().transform.SetParent(popup.transform);
+        foreach (string name in new[] { "Button_Back", "Button_Accept", "Button_Cancel" }) {
+            GameObject button = new GameObject(name);
+            button.AddComponent<UnityEngine.UI.Button>();
+            button.transform.SetParent(popup.transform);
+            new GameObject("Text").AddComponent<UnityEngine.UI.Text>().transform.SetParent(button.transform);
+        }
+        List<string> opened = new List<string>();
+        PopupGemOpenChest.Data data = new PopupGemOpenChest.Data(0, ChestID.SILVER, (index, id) => opened.Add(index + " " + id));
+
+        UIUtils.addComponent<PopupGemOpenChest>(root, "Popup_GemOpenChest", data);
+        Assert.Equal("Open it now for 35 gems?", Game.Text("Popup_GemOpenChest/Text_Count"));
+        Assert.Equal("Open the chest now", Game.Text("Popup_GemOpenChest/Text_Open"));
+        Player.Click("Popup_GemOpenChest/Button_Accept");
+        Assert.Equal(new[] { "0 SILVER" }, opened);
+        Assert.False(popup.activeSelf);
+    }
+
+    [Fact]
     public void NewChestsFillTheFirstFreeSlotSilverTwiceThenGoldOrBetter()
     {
         Game.Start();
