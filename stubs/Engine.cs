@@ -193,7 +193,7 @@ internal static class Engine {
                 DestroyObject(root.gameObject);
             }
         }
-        SceneManager.Activate(name, true);
+        SceneManager.Activate(name);
     }
 
     /// <summary>Start, Update, animators, tweens, Invoke, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, scene loads.</summary>
@@ -281,7 +281,7 @@ internal static class Engine {
         Time.frameCount = 0;
         Time.time = 0;
         phase = Phase.Idle;
-        SceneManager.Activate("Main", false);
+        SceneManager.Activate("Main");
         Advertisements.Advertisement.Reset();
         Umeng.Analytics.Reset();
     }

@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.SceneManagement (not Unity itself): scenes are names; a load destroys every root not kept.
-using UnityEngine.Events;
-
 namespace UnityEngine.SceneManagement;
 
 public struct Scene {
@@ -9,13 +7,8 @@ public struct Scene {
     internal Scene(string name) => this.name = name;
 }
 
-public enum LoadSceneMode { Single, Additive }
-
 public static class SceneManager {
     private static string s_Active = "Main";
-
-    /// <summary>Raised after each load, so a host can build what that scene holds.</summary>
-    public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
     public static Scene GetActiveScene() => new Scene(s_Active);
 
@@ -29,10 +22,5 @@ public static class SceneManager {
         return op;
     }
 
-    internal static void Activate(string name, bool raise) {
-        s_Active = name;
-        if (raise) {
-            sceneLoaded?.Invoke(new Scene(name), LoadSceneMode.Single);
-        }
-    }
+    internal static void Activate(string name) => s_Active = name;
 }
