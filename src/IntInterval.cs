@@ -13,7 +13,8 @@ public struct IntInterval {
 	}
 
 	/// <summary>
-	/// The int between min and max at percentage, truncated; every mode uses the linear formula.
+	/// The int between min and max at percentage, truncated, as FloatInterval gives it:
+	/// Linear, None and Late take the linear formula, and any other mode gives 0.
 	/// </summary>
 	public int GetInterpolatedValue(float percentage, ValueInterpolation interpolation) {
 

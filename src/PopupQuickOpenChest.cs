@@ -125,7 +125,7 @@ public class PopupQuickOpenChest : IScreen
 			MyGame.data.MinusChestTime(m_Data.id, minusMinutes);
 			UpdateView();
 		} else {
-			// Cutting the whole wait leaves under a minute to pay for, so the quick open costs no gems.
+			// The cut takes the chest a minute past its time, so the quick open costs no gems.
 			MyGame.data.MinusChestTime(m_Data.id, remainMinutes + 1);
 			Remove();
 			m_Data.Open();

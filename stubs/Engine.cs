@@ -199,7 +199,6 @@ internal static class Engine {
     /// <summary>Start, Update, animators, tweens, Invoke, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, scene loads.</summary>
     internal static void RunFrame() {
         frame++;
-        Time.frameCount = frame;
         Time.time = (float)(frame * (double)Player.FrameTime);
         behaviours.RemoveAll(b => b.m_Destroyed);
 
@@ -278,7 +277,6 @@ internal static class Engine {
         guiSeen = new List<string>();
         guiLastFrame = new List<string>();
         frame = 0;
-        Time.frameCount = 0;
         Time.time = 0;
         phase = Phase.Idle;
         SceneManager.Activate("Main");

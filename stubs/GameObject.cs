@@ -14,9 +14,6 @@ public sealed class GameObject : Object {
     public Transform transform { get; }
     public GameObject gameObject => this;
 
-    public GameObject() : this("New Game Object") {
-    }
-
     public GameObject(string name) : this(name, false) {
     }
 

@@ -14,8 +14,6 @@ public struct Vector2 {
         this.y = y;
     }
 
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 }
 
@@ -37,7 +35,6 @@ public struct Vector3 {
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
 
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -99,5 +96,4 @@ public static class Random {
 public static class Time {
     public static float time { get; internal set; }
     public static float deltaTime => Host.Player.FrameTime;
-    public static int frameCount { get; internal set; }
 }

@@ -40,7 +40,7 @@ public static class Player {
             return;
         }
         Selectable target = null;
-        for (Transform t = Active(path).transform; t != null && target == null; t = t.parent) {
+        for (Transform t = Active(path).transform; t != null && target == null; t = t.m_Parent) {
             target = (Selectable)t.GetComponent<Button>() ?? t.GetComponent<Toggle>();
         }
         if (target == null) {
@@ -112,7 +112,7 @@ public static class Player {
 
     private static void Pointer<T>(string path, Action<T> send) {
         T[] handlers = new T[0];
-        for (Transform t = Active(path).transform; t != null && handlers.Length == 0; t = t.parent) {
+        for (Transform t = Active(path).transform; t != null && handlers.Length == 0; t = t.m_Parent) {
             handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
         }
         if (handlers.Length == 0) {

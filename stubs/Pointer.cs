@@ -4,17 +4,14 @@ namespace UnityEngine.EventSystems;
 public class PointerEventData {
 }
 
-public interface IEventSystemHandler {
-}
-
-public interface IPointerDownHandler : IEventSystemHandler {
+public interface IPointerDownHandler {
     void OnPointerDown(PointerEventData eventData);
 }
 
-public interface IPointerUpHandler : IEventSystemHandler {
+public interface IPointerUpHandler {
     void OnPointerUp(PointerEventData eventData);
 }
 
-public interface IPointerExitHandler : IEventSystemHandler {
+public interface IPointerExitHandler {
     void OnPointerExit(PointerEventData eventData);
 }

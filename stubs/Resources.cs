@@ -23,8 +23,6 @@ public static class Resources {
         Converters = { new JsonStringEnumConverter() }
     };
 
-    public static Object Load(string path) => Load(path, typeof(Object));
-
     public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
     /// <summary>A ScriptableObject from path.json, a GameObject (or its component) from path.prefab, else a placeholder file path.*.</summary>

@@ -13,7 +13,6 @@ public class Transform : Component {
     /// <summary>Only stored: there is no rotation.</summary>
     public Vector3 forward = new Vector3(0, 0, 1);
 
-    public Transform parent { get => m_Parent; set => SetParent(value); }
     public Transform root => m_Parent == null ? this : m_Parent.root;
     public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];

@@ -38,9 +38,6 @@ public abstract class Tween {
 
     public void Kill(bool complete = false) {
         if (!m_Killed) {
-            if (complete) {
-                Goto(m_Duration);
-            }
             m_Killed = true;
             DOTween.active.Remove(this);
         }

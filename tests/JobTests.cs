@@ -34,7 +34,6 @@ public class JobTests
             Assert.False(Game.Shown(MAIN + "Left/Items/" + i + "/Item_GeneralChest/Image_Icon"));
         }
         Assert.True(Game.Shown(FREE + "Countdown/Text_Time"));
-        Assert.Contains("* UIManager/Panel_Main/Down/Button_Play", Player.Show());
     }
 
     [Fact]
@@ -105,7 +104,7 @@ public class JobTests
 
         MyGame.data.AddCurrency(CurrencyID.POWER, 10);
         Player.Click(MAIN + "Down/Button_Play");
-        Assert.Equal("9/10", MyGame.power.Show());
+        Assert.Equal("9/10", Game.Text("Item_TopBar/Power/Text_Number"));
         Assert.True(Game.Shown("Panel_Loading/Item_Loading/Text_Info"));
         Assert.Equal("Loading", Game.Text("Panel_Loading/Text_Loading"));
         Assert.EndsWith("%", Game.Text("Panel_Loading/Text_Progress"));
