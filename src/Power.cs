@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using cargame;
 
 /// <summary>
@@ -60,7 +61,7 @@ public class Power
             return;
         }
 
-        DateTime updateTime = DateTime.Parse(MyGame.data.GetPowerUpdateTime(TimerManager.DataType.POWER));
+        DateTime updateTime = DateTime.Parse(MyGame.data.GetPowerUpdateTime(TimerManager.DataType.POWER), CultureInfo.InvariantCulture);
         TimeSpan span = TimerManager.Instance.GetSpan(DateTime.Now, updateTime);
         int count = (int)(span.TotalMinutes / REFILL_MINUTES);
         if (count > 0) {
@@ -71,6 +72,6 @@ public class Power
 
     private void SetUpdateTime(DateTime time)
     {
-        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, time.ToString());
+        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, time.ToString(CultureInfo.InvariantCulture));
     }
 }

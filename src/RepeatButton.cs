@@ -77,10 +77,13 @@ public class RepeatButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
     }
 
     /// <summary>
-    /// Dragging off the button ends the hold and raises onRelease, just as a release does.
+    /// Dragging off the button ends the hold and raises onRelease, just as a release does. Leaving
+    /// it with no hold raises nothing.
     /// </summary>
     public void OnPointerExit (PointerEventData eventData)
     {
+        if (!isPointerDown)
+            return;
         isPointerDown = false;
         hadInvoke = false;
         onRelease.Invoke ();

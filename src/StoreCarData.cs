@@ -10,7 +10,7 @@ using cargame;
 /// </summary>
 public class StoreCarData : StoreData
 {
-    private const int VERSION = 1;
+    private const int VERSION = 2;
 
     private CarID usedCarID;
     private Dictionary<CarID, Data> carData;
@@ -49,7 +49,7 @@ public class StoreCarData : StoreData
         for (int i = 0; i < count; i++) {
             CarID id = (CarID)br.ReadInt32();
             Data data = new Data();
-            data.Load(br);
+            data.Load(br, version);
 
             // Overwrites entries seeded by Init instead of throwing on duplicates.
             if (carData.ContainsKey(id)) {
@@ -77,20 +77,22 @@ public class StoreCarData : StoreData
         if (GameDebug.Instance.UNLOCK_CARS) {
             return true;
         }
-        return carData.ContainsKey(id);
+        return carData.ContainsKey(id) && carData[id].owned;
     }
 
     public void AddCar(CarID id)
     {
         if (!carData.ContainsKey(id)) {
             carData.Add(id, new Data());
+        }
+        if (!carData[id].owned) {
+            carData[id].owned = true;
             SetDirty();
         }
     }
 
     /// <summary>
-    /// Fragments can exist for a car that isn't owned, since having an entry is what counts as
-    /// ownership here.
+    /// Fragments can exist for a car that isn't owned: their entry stays unowned until AddCar.
     /// </summary>
     public void AddFragment(CarID id, int count)
     {
@@ -164,6 +166,7 @@ public class StoreCarData : StoreData
     {
         public int fragmentCount;
         public int level;
+        public bool owned;
 
         public Data()
         {
@@ -177,12 +180,17 @@ public class StoreCarData : StoreData
         {
             bw.Write(fragmentCount);
             bw.Write(level);
+            bw.Write(owned);
         }
 
-        public void Load(BinaryReader br)
+        /// <summary>
+        /// Version 1 saved no owned flag: every entry then was an owned car.
+        /// </summary>
+        public void Load(BinaryReader br, int version)
         {
             fragmentCount = br.ReadInt32();
             level         = br.ReadInt32();
+            owned         = version < 2 || br.ReadBoolean();
         }
     }
 }

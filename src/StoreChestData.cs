@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 
 using cargame;
@@ -17,8 +18,8 @@ public class StoreChestData : StoreData
     private int openingIndex;
 
     /// <summary>
-    /// Times are stored as culture-formatted strings. Parse must run under the same culture as
-    /// ToString.
+    /// Times are stored as strings in the invariant culture, so a change of the device's culture
+    /// reads them back the same.
     /// </summary>
     private string generalCountdown;
     private string freeCountdown;
@@ -43,8 +44,8 @@ public class StoreChestData : StoreData
         // -1 means no slot is opening.
         openingIndex = NO_OPENING;
 
-        generalCountdown = DateTime.Now.ToString();
-        freeCountdown    = DateTime.Now.ToString();
+        generalCountdown = DateTime.Now.ToString(CultureInfo.InvariantCulture);
+        freeCountdown    = DateTime.Now.ToString(CultureInfo.InvariantCulture);
 
         generalQueue = new ChestID[CHEST_MAX];
         for (int i = 0; i < generalQueue.Length; i++) {
@@ -115,12 +116,12 @@ public class StoreChestData : StoreData
                 time = generalCountdown;
             break;
         }
-        return DateTime.Parse(time);
+        return DateTime.Parse(time, CultureInfo.InvariantCulture);
     }
 
     public void SetCountdown(ChestID id, DateTime time)
     {        
-        string timeString = time.ToString();
+        string timeString = time.ToString(CultureInfo.InvariantCulture);
         switch (id) {
             case ChestID.FREE :
                 freeCountdown = timeString;
@@ -160,7 +161,7 @@ public class StoreChestData : StoreData
 
     public void OpenFree()
     {
-        freeCountdown = DateTime.Now.ToString();
+        freeCountdown = DateTime.Now.ToString(CultureInfo.InvariantCulture);
         SetDirty();
     }
 
@@ -174,7 +175,7 @@ public class StoreChestData : StoreData
     public void SetGeneralOpening(int index)
     {
         openingIndex     = index;
-        generalCountdown = DateTime.Now.ToString();
+        generalCountdown = DateTime.Now.ToString(CultureInfo.InvariantCulture);
         SetDirty();
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Collections.Generic;
 
@@ -15,7 +16,7 @@ public class StoreTimeData : StoreData
     private int lastDay;
 
     /// <summary>
-    /// Times are culture-formatted strings, as in StoreChestData.
+    /// Times are strings in the invariant culture, as in StoreChestData.
     /// </summary>
     private Dictionary<TimerManager.DataType, string> updateTimes;
 
@@ -30,7 +31,7 @@ public class StoreTimeData : StoreData
         lastDay = TimeUtil.GetTimeSpanDays();
 
         foreach (TimerManager.DataType type in Enum.GetValues(typeof(TimerManager.DataType))) {
-            updateTimes[type] = DateTime.Now.ToString();
+            updateTimes[type] = DateTime.Now.ToString(CultureInfo.InvariantCulture);
         }
         SetDirty();
     }

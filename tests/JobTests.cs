@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.Host;
@@ -58,6 +59,7 @@ public class JobTests
         Assert.Equal("25", Game.Text(MAIN + "Left/Cup/Text_Number"));
         Assert.True(MyGame.data.IsCarOwned(CarID.CAR02));
         Assert.Equal(4, MyGame.data.GetCarFragmentCount(CarID.CAR03));
+        Assert.False(MyGame.data.IsCarOwned(CarID.CAR03));
         Assert.Equal(1, MyGame.data.GetCarLevel(CarID.XIEYANG));
         Assert.Equal(ChestID.SILVER, MyGame.data.GetGeneralChestQueue()[0]);
         Assert.True(MyGame.data.IsGotRank(RankID.BRONZEi));
@@ -335,11 +337,11 @@ public class JobTests
         MyGame.power.Minus();
         Assert.Equal("7/10", Game.Text("Item_TopBar/Power/Text_Number"));
 
-        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, DateTime.Now.AddMinutes(-25).ToString());
+        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, DateTime.Now.AddMinutes(-25).ToString(CultureInfo.InvariantCulture));
         Player.Wait(1);
         Assert.Equal("9/10", Game.Text("Item_TopBar/Power/Text_Number"));
 
-        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, DateTime.Now.AddHours(-5).ToString());
+        MyGame.data.SetPowerUpdateTime(TimerManager.DataType.POWER, DateTime.Now.AddHours(-5).ToString(CultureInfo.InvariantCulture));
         Player.Wait(1);
         Assert.Equal("10/10", Game.Text("Item_TopBar/Power/Text_Number"));
     }

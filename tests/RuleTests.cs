@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -208,7 +209,7 @@ public class SaveAndFormatRuleTests
             string path = Path.Combine(folder, file);
             byte[] saved = File.ReadAllBytes(path);
             byte[] newer = (byte[])saved.Clone();
-            BitConverter.GetBytes(2).CopyTo(newer, 0);
+            BitConverter.GetBytes(3).CopyTo(newer, 0);
             File.WriteAllBytes(path, newer);
             Assert.Throws<IOException>(() => new GameData());
             File.WriteAllBytes(path, saved);
@@ -255,6 +256,26 @@ public class SaveAndFormatRuleTests
         Assert.Equal("$9.98 x4.00", StringUtils.multiply2("$4.99 x2"));
         Assert.Equal("3.14", StringUtils.float2StringLimit2(3.14159f));
         Assert.Equal("2.05", StringUtils.float2StringLimit2(2.05f));
+    }
+
+    [Fact]
+    public void PricesAndSavedTimesReadTheSameUnderAnotherCulture()
+    {
+        StoreChestData chests = new StoreChestData("ChestData");
+        Game.Start();
+        chests.Init();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try {
+            DateTime time = new DateTime(2026, 12, 13, 10, 0, 0);
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            chests.SetCountdown(ChestID.FREE, time);
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(time, chests.GetCountdown(ChestID.FREE));
+            Assert.Equal("$9.98", StringUtils.multiply2("$4.99"));
+        } finally {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal("$2469.00", StringUtils.multiply2("$1,234.50"));
     }
 }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Text;
 
 namespace cargame
@@ -7,7 +8,8 @@ namespace cargame
     {
         /// <summary>
         /// Doubles every number found in the text and keeps all other characters, printing each
-        /// result with two decimals. "$4.99 x2" becomes "$9.98 x4.00".
+        /// result with two decimals. "$4.99 x2" becomes "$9.98 x4.00", and "$1,234.50" becomes
+        /// "$2469.00", whatever the device's culture.
         /// </summary>
         public static string multiply2(string price)
         {
@@ -35,6 +37,11 @@ namespace cargame
                         outBuffer.Append(c);
                     }
                 }
+                else if (c == ',' && digitalStart && i + 1 < aBuffer.Length && "0123456789".IndexOf(aBuffer[i + 1]) != -1)
+                {
+                    // A comma between digits groups thousands, so it stays inside the number.
+                    sb.Append(c);
+                }
                 else if ("0123456789".IndexOf(c) != -1)
                 {
                     digitalStart = true;
@@ -45,9 +52,9 @@ namespace cargame
                     if (digitalStart)
                     {
                         digitalStart = false;
-                        float num = float.Parse(sb.ToString());
+                        float num = float.Parse(sb.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
                         num *= 2.0f;
-                        string numStr = string.Format("{0:0.00}", num);
+                        string numStr = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", num);
                         outBuffer.Append(numStr);
                         sb.Length = 0;
                     }
@@ -60,9 +67,9 @@ namespace cargame
             if (digitalStart)
             {
                 digitalStart = false;
-                float num = float.Parse(sb.ToString());
+                float num = float.Parse(sb.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture);
                 num *= 2.0f;
-                string numStr = string.Format("{0:0.00}", num);
+                string numStr = string.Format(CultureInfo.InvariantCulture, "{0:0.00}", num);
                 outBuffer.Append(numStr);
                 sb.Length = 0;
             }
