@@ -112,7 +112,7 @@ public class ChestShowManager : MonoBehaviour
         ChestShow.ChestController chest;
         if (chestMap.Count > 0 && chestRoot != null && chestMap.TryGetValue(id, out chest))
         {
-            currentChest = Instantiate(chest, chestRoot) as ChestShow.ChestController;
+            currentChest = Instantiate(chest, chestRoot);
             // The show-finished event from the chest opens the first card, and the close-finished
             // event ends the whole show.
             currentChest.Show(OpenLightAndCamera, CloseLightAndCamera, OpenCard, OpenChest, ShowFinished);          

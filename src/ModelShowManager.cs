@@ -31,7 +31,7 @@ public class ModelShowManager : MonoBehaviour
 
         string prefabName = MyGame.cars.GetPrefabName(id);
         GameObject prefab = Resources.Load(CAR_ROOT + prefabName, typeof(GameObject)) as GameObject;
-        currentCar = Instantiate(prefab, carRoot) as GameObject;
+        currentCar = Instantiate(prefab, carRoot);
         currentCar.name = prefabName;
     }
 

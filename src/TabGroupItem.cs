@@ -228,7 +228,7 @@ public class TabGroupItem : cargame.IScreen
             {
                 id = itemCount;
             }
-            float end = (float)id / (float)itemCount;
+            float end = (float)id / itemCount;
             startRefeshBar(scrollRect.horizontalScrollbar.value, end);
 
         }

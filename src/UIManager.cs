@@ -122,7 +122,7 @@ public class UIManager : MonoBehaviour
 	private GameObject Build(string root, string name, Transform parent)
 	{
 		GameObject prefab = Resources.Load(root + "/" + name, typeof(GameObject)) as GameObject;
-		GameObject obj = Instantiate(prefab, parent) as GameObject;
+		GameObject obj = Instantiate(prefab, parent);
 		obj.name = name;
 		return obj;
 	}

@@ -122,7 +122,7 @@ namespace cargame
                             }
                         }
                         zeros = true;
-                        deststring.Append((char)((int)'0' + digit));
+                        deststring.Append((char)('0' + digit));
 
                         if (digitGrouping)
                         {
@@ -240,7 +240,7 @@ namespace cargame
                 }
                 deststring.Length = strLen - 1;
             }
-            string temp = deststring.ToString(); ;
+            string temp = deststring.ToString();
             deststring.Length = 0;
             if (isNegative)
             {
