@@ -252,7 +252,7 @@ public class PanelGame : IScreen {
 		if (textSpeed != null) {
 			// Forward velocity in world units is scaled by 3 for display; e.g. 40 shows "120".
 			// Reversing gives a negative readout.
-			float speed = GameplayManager.Instance.GetLocalPlayer().m_playerCar.velocityCurrentValue.z * 3f;
+			float speed = GameplayManager.Instance.GetLocalPlayer().m_playerCar.velocityCurrentValue.z * GameplayManager.HUD_SPEED_SCALE;
 			textSpeed.text = speed.ToString("F0");
 		}
 	}

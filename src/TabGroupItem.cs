@@ -118,7 +118,7 @@ public class TabGroupItem : cargame.IScreen
     bool isMoveItem
     {
         get {
-            return itemCount >= 5;
+            return itemCount >= CAN_MOVE_CHILD_COUNT;
         }
     }
 
