@@ -63,7 +63,7 @@ public class ChestShowManager : MonoBehaviour
         MyGame.soundManager.playSound(SoundType.OpenBox);
 
         // The card is reset before the new chest is built so it does not show the previous reward.
-        ReaetCard();
+        ResetCard();
         CreateChest(id);
     }
 
@@ -196,7 +196,7 @@ public class ChestShowManager : MonoBehaviour
         }
     }
 
-    private void ReaetCard()
+    private void ResetCard()
     {
         if (cardController != null)
         {

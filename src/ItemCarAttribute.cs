@@ -31,9 +31,9 @@ public class ItemCarAttribute : IScreen
 	private int progressValue;
 	private int progressMValue;
 
-	private int progerssAnimValue = 0;
+	private int progressAnimValue = 0;
 	private int progressAnimStartValue = 0;
-	private bool playProgerssAnim = false;
+	private bool playProgressAnim = false;
 	private float progressAnimTime = 0f;
 	private float progressAnimDuration = 0f;
 
@@ -48,7 +48,7 @@ public class ItemCarAttribute : IScreen
 	{
 		Data d = (Data)aData;
 
-		playProgerssAnim = false;
+		playProgressAnim = false;
 
 		textName.text = d.name;
 		textValue.text = d.value.ToString ();
@@ -72,27 +72,27 @@ public class ItemCarAttribute : IScreen
 	{
 		// The bar is reset to zero here, but the first Update jumps it back to near the start
 		// value by Lerp.
-		progerssAnimValue = 0;
-		playProgerssAnim = true;
+		progressAnimValue = 0;
+		playProgressAnim = true;
 		progressAnimTime = 0;
 		progressAnimDuration = 0.2f;
 
-		progress.setProgress (progerssAnimValue);
+		progress.setProgress (progressAnimValue);
 	}
 
 	public void Update() {
 
 		float dt = Time.deltaTime;
 
-		if (playProgerssAnim) {
+		if (playProgressAnim) {
 			if (progressAnimTime < progressAnimDuration) {
 				progressAnimTime += dt;
 				// Lerp clamps t to 1, so overshooting the duration by one frame still ends exactly
 				// on progressValue.
-				progerssAnimValue = (int)Mathf.Lerp (progressAnimStartValue, progressValue, progressAnimTime / progressAnimDuration);
-				progress.setProgress (progerssAnimValue);
+				progressAnimValue = (int)Mathf.Lerp (progressAnimStartValue, progressValue, progressAnimTime / progressAnimDuration);
+				progress.setProgress (progressAnimValue);
 			} else {
-				playProgerssAnim = false;
+				playProgressAnim = false;
 			}
 		}
 	}

@@ -56,7 +56,7 @@ public class ItemGeneralChest : IScreen
 		textSlot = UIUtils.getComponent<Text>(item, "Slot/Text");
 		textOpenNow = UIUtils.getComponent<Text>(buttonOpen.gameObject, "Open/Text");
 
-		InitTests();
+		InitTexts();
 		InitEvents();
 	}
 
@@ -93,7 +93,7 @@ public class ItemGeneralChest : IScreen
 		textQuick.text = StrData.GetStr (STR.QUICKOPEN);
 	}
 
-	private void InitTests() {
+	private void InitTexts() {
 		textSlot.text = StrData.GetStr (STR.CHEST_SLOT);
 		textOpenNow.text = StrData.GetStr (STR.OPEN_NOW);
 	}

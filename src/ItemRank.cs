@@ -42,7 +42,7 @@ public class ItemRank :  IScreen
 		buttonGet = UIUtils.getComponent<Button>(item, "Button_Get");
 		textGet = UIUtils.getComponent<Text> (buttonGet.gameObject, "Text");
 
-		InitEvnets ();
+		InitEvents ();
 	}
 
 	public override void InitValue (System.Object aData)
@@ -82,7 +82,7 @@ public class ItemRank :  IScreen
 		onButtonGet = action;
 	}
 
-	public void InitEvnets() {
+	public void InitEvents() {
 		// Reads id at click time, so it follows the latest InitValue.
 		buttonGet.onClick.AddListener(() => {
 			if (onButtonGet != null) {

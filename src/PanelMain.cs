@@ -257,7 +257,7 @@ public class PanelMain : IScreen
 		// Only one general chest may be unlocking at a time; activating another while one is
 		// opening is ignored.
 		if (!MyGame.data.HasGeneralChestOpening()) {
-			MyGame.data.SetGeneralChestOpenning(index);
+			MyGame.data.SetGeneralChestOpening(index);
 			RefreshGeneralChestItems();
 		}
 	}

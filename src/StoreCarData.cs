@@ -102,7 +102,7 @@ public class StoreCarData : StoreData
         int current = GetFragmentCount(id);
         current += count;
 
-        SetfragmentCount(id, current);
+        SetFragmentCount(id, current);
     }
 
     /// <summary>
@@ -113,10 +113,10 @@ public class StoreCarData : StoreData
         int current = GetFragmentCount(id);        
         current -= count;        
 
-        SetfragmentCount(id, current);
+        SetFragmentCount(id, current);
     }
 
-    private void SetfragmentCount(CarID id, int count)
+    private void SetFragmentCount(CarID id, int count)
     {
         if (!carData.ContainsKey(id)) {
             carData.Add(id, new Data());

@@ -25,7 +25,7 @@ public class TabGroupItem : cargame.IScreen
     public override void InitValue(object aData)
     {
         Data data = (Data)aData;
-        this.tabWithDelta = data.tabWidthDelta;
+        this.tabWidthDelta = data.tabWidthDelta;
         this.tabHeightDelta = data.tabHeightDelta;
         this.tabItemName = data.tabItemName;
     }
@@ -53,7 +53,7 @@ public class TabGroupItem : cargame.IScreen
 		}
     }
 
-    public float tabWithDelta;
+    public float tabWidthDelta;
     public float tabHeightDelta;
     public string tabItemName;
 
@@ -189,7 +189,7 @@ public class TabGroupItem : cargame.IScreen
             { 
                     // Example with a width delta of 200 and a height delta of 0: tab 7 sits in row
                     // 1, column 2, at (400, -110).
-                    tabRectTransforms[i].anchoredPosition = new Vector2(tabWithDelta * (i % needSetChildCount), -110 * (i / needSetChildCount) + tabHeightDelta * (i % needSetChildCount));
+                    tabRectTransforms[i].anchoredPosition = new Vector2(tabWidthDelta * (i % needSetChildCount), -110 * (i / needSetChildCount) + tabHeightDelta * (i % needSetChildCount));
             }
         }
         if (isRefreshBar)
@@ -229,12 +229,12 @@ public class TabGroupItem : cargame.IScreen
                 id = itemCount;
             }
             float end = (float)id / itemCount;
-            startRefeshBar(scrollRect.horizontalScrollbar.value, end);
+            startRefreshBar(scrollRect.horizontalScrollbar.value, end);
 
         }
     }
 
-    private void startRefeshBar(float start, float end)
+    private void startRefreshBar(float start, float end)
     {
         refreshStartValue = start;
         refreshEndValue = end;

@@ -49,7 +49,7 @@ public class ChestRuleTests
     public void AChestIsReadyOnceItsMinutesPassAndGemsPayForEachFiveMinutesLeft()
     {
         Game.Start();
-        MyGame.data.SetGeneralChestOpenning(0);
+        MyGame.data.SetGeneralChestOpening(0);
         Assert.False(MyGame.chests.IsTimeout(ChestID.GOLD));
         Assert.Equal(71, MyGame.chests.GetNeedGemForQuickOpen(ChestID.GOLD));
 
@@ -88,7 +88,7 @@ public class ChestRuleTests
     {
         Game.Start();
         MyGame.data.AddGeneralChest();
-        MyGame.data.SetGeneralChestOpenning(0);
+        MyGame.data.SetGeneralChestOpening(0);
         GameObject root = new GameObject("Root");
         GameObject popup = new GameObject("Popup_GemOpenChest");
         popup.transform.SetParent(root.transform);

@@ -11,13 +11,13 @@ namespace cargame
     /// </summary>
     public class ChestData
     {
-        private List<DBChestReward> dbLevelRewards;
+        private List<DBChestReward> dbChestRewards;
         private Dictionary<ChestID, DBChest> map;
 
         public ChestData()
         {
-            dbLevelRewards = MyGame.GameDB.DBChestRewards;
-            foreach (DBChestReward data in dbLevelRewards){
+            dbChestRewards = MyGame.GameDB.DBChestRewards;
+            foreach (DBChestReward data in dbChestRewards){
                 data.Build();
             }
 
@@ -135,7 +135,7 @@ namespace cargame
         public List<CommonItemData> GetRewards(ChestID id)
         {
             Dictionary<int, List<DBChestReward>> groups = new Dictionary<int, List<DBChestReward>>();
-            foreach (DBChestReward reward in dbLevelRewards){
+            foreach (DBChestReward reward in dbChestRewards){
                 if (reward.id == id){
                     int group = reward.group;
                     if (!groups.ContainsKey(group)){

@@ -270,7 +270,7 @@ namespace cargame
             return storeChestData.HasGeneralChestOpening();
         }
 
-        public void SetGeneralChestOpenning(int index)
+        public void SetGeneralChestOpening(int index)
         {
             storeChestData.SetGeneralOpening(index);
         }
